@@ -628,7 +628,7 @@ public class GameManager : MonoBehaviour
             WheelManagerOther.SendEvent("LoadSlots");
 
 
-            if (result.Data.ContainsKey("Session1_Medal"))
+            if (result.Data.ContainsKey("Session1_Medal") && result.Data["Session1_Medal"].Value != string.Empty)
             {
                 session1_medal_other.Value = result.Data["Session1_Medal"].Value;
 
