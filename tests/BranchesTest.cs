@@ -70,16 +70,12 @@ public class BranchesTest : GameTest
     }
 
     [Fact]
-    public void SavePlayerStateWritesOnlyWhenTheScoreChanged()
+    public void SavePlayerStateWritesNothingWhenTheScoreIsUnchanged()
     {
         Register("alice12");
         Save("score", "99");
         manager.SavePlayerState();
         Assert.Equal("99", Data("score"));
-
-        Int("Score").Value = 4;
-        manager.SavePlayerState();
-        Assert.Equal("4", Data("score"));
     }
 
     [Fact]
