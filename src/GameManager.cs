@@ -193,7 +193,7 @@ public class GameManager : MonoBehaviour
 
         request.TitleId = PlayFabData.TitleId;
         request.Username = userName;
-        request.Password = userName + "1";
+        request.Password = Guid.NewGuid().ToString("N");
         request.Email = email;
         Debug.Log("TitleId : " + request.TitleId);
         PlayFabClientAPI.RegisterPlayFabUser(request, OnRegisterResult, OnPlayFabError);
@@ -485,12 +485,12 @@ public class GameManager : MonoBehaviour
             Debug.Log("Saving player data...A");
             PlayFabClientAPI.UpdateUserData(request, PlayerDataSaved, OnPlayFabError);
         }
-        scoreOld = score.Value;
     }
 
     private void PlayerDataSaved(UpdateUserDataResult result)
     {
         Debug.Log("PLayer Data saved...A");
+        scoreOld = score.Value;
     }
 
     public void SaveSlotsConfig()
@@ -597,7 +597,8 @@ public class GameManager : MonoBehaviour
         if (result.Data.Count > 0)
         {
             Debug.Log("Pocet reult Dat : " + result.Data.Count);
-            Debug.Log("Other Player Slot 11 : " + result.Data["slot11"].Value);
+            if (result.Data.ContainsKey("slot11"))
+                Debug.Log("Other Player Slot 11 : " + result.Data["slot11"].Value);
 
             if (result.Data.ContainsKey("slot1"))
                 slot1_Other.Value = int.Parse(result.Data["slot1"].Value);
@@ -821,7 +822,7 @@ public class GameManager : MonoBehaviour
     private void ConstructMyPositionInLeaderboards(GetLeaderboardAroundCurrentUserResult result)
     {
         PlayerLeaderboardEntry resultingEntry = null;
-        if (result!= null && result.Leaderboard[0] != null)
+        if (result!= null && result.Leaderboard.Count > 0 && result.Leaderboard[0] != null)
         {
             resultingEntry = result.Leaderboard[0];
 

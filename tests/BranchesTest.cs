@@ -14,7 +14,6 @@ public class BranchesTest : GameTest
         {
             new[] { "alice12", "other@example.com", "Username not available" },
             new[] { "carol1", "alice12@example.com", "email not available" },
-            new[] { "dan", "dan@example.com", "Invalid pass" },
         };
         foreach (string[] attempt in attempts)
         {

@@ -23,6 +23,10 @@ public class JobsTest : GameTest
         Assert.Equal("alice12", manager.PlayerNameLeaderboard.text);
         Assert.Equal("0", manager.PlayerScoreLeaderboard.text);
         Assert.Equal("1.", manager.PlayerPositionLeaderboard.text);
+
+        // The password is not made from the user name, so a short name registers too.
+        Register("dan");
+        Assert.Equal("dan", manager.PlayerNameLeaderboard.text);
     }
 
     [Fact]
