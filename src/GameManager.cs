@@ -292,7 +292,7 @@ public class GameManager : MonoBehaviour
 
     public void GetGold()
     {
-        GetUserInventoryRequest request = new GetUserInventoryRequest { };
+        GetUserInventoryRequest request = new GetUserInventoryRequest();
 
         Debug.Log("Getting diamonds.....C");
         SavingScreen.SetActive(true);
@@ -302,11 +302,7 @@ public class GameManager : MonoBehaviour
 
     private void OnGetGoldResult(GetUserInventoryResult result)
     {
-        Dictionary<string, int> VC = new Dictionary<string, int>();
-
-        VC = result.VirtualCurrency;
-
-        gold.Value = VC["GLD"];
+        gold.Value = result.VirtualCurrency["GLD"];
 
         Debug.Log("Diamonds retrieved.....C");
         SavingScreen.SetActive(false);
