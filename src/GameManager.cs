@@ -826,18 +826,18 @@ public class GameManager : MonoBehaviour
             {
                 if (resultingEntry.DisplayName != null)
                 {
-                    PlayerNameLeaderboard.text = resultingEntry.DisplayName.ToString();
+                    PlayerNameLeaderboard.text = resultingEntry.DisplayName;
                     playerName.Value = PlayerNameLeaderboard.text;
                     PlayerNameInput.value = PlayerNameLeaderboard.text;
                 }
                 else
                 {
-                    PlayerNameLeaderboard.text = resultingEntry.PlayFabId.ToString();
+                    PlayerNameLeaderboard.text = resultingEntry.PlayFabId;
                     playerName.Value = PlayerNameLeaderboard.text;
                     PlayerNameInput.value = PlayerNameLeaderboard.text;
                 }
                 PlayerScoreLeaderboard.text = resultingEntry.StatValue.ToString();
-                PlayerPositionLeaderboard.text = ((resultingEntry.Position + 1)).ToString() + ".";
+                PlayerPositionLeaderboard.text = (resultingEntry.Position + 1).ToString() + ".";
             }
         }
 
@@ -928,8 +928,8 @@ public class GameManager : MonoBehaviour
 
         foreach (var entry in LeaderboardHighScores)
         {
-            leaderboardsName.text = leaderboardsName.text.ToString() + entry.Key.ToString() + '\n';
-            leaderboardsPoints.text = leaderboardsPoints.text.ToString() + entry.Value.ToString() + '\n';
+            leaderboardsName.text = leaderboardsName.text + entry.Key + '\n';
+            leaderboardsPoints.text = leaderboardsPoints.text + entry.Value.ToString() + '\n';
         }
         Debug.Log("Leaderboards constructed...J");
         SavingScreen.SetActive(false);
